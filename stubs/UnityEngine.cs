@@ -16,11 +16,6 @@ namespace UnityEngine
 	{
 		public GameObject gameObject;
 
-		public Transform transform
-		{
-			get { return gameObject.transform; }
-		}
-
 		internal Component CopyTo(GameObject owner)
 		{
 			Component copy = (Component)MemberwiseClone();
@@ -46,6 +41,7 @@ namespace UnityEngine
 		public readonly Transform transform = new Transform();
 		readonly List<Component> components = new List<Component>();
 
+		// Host's part.
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -218,14 +214,12 @@ namespace UnityEngine
 		public float r;
 		public float g;
 		public float b;
-		public float a;
 
 		public Color(float r, float g, float b)
 		{
 			this.r = r;
 			this.g = g;
 			this.b = b;
-			a = 1f;
 		}
 	}
 
