@@ -56,6 +56,13 @@ public class GameTests
 		return Array.IndexOf(reel, under);
 	}
 
+	// Both balances, as saved and as the labels show them.
+	static void AssertBalances(Game game, int money, int gems)
+	{
+		Assert.Equal(new[] { money, gems }, new[] { PlayerPrefs.GetInt("money"), PlayerPrefs.GetInt("gemes") });
+		Assert.Equal(money + " " + gems, game.cs.moneyText.text + " " + game.cs.gemesText.text);
+	}
+
 	int Lines(string line)
 	{
 		return console.ToString().Split(Environment.NewLine).Count(l => l == line);
@@ -223,10 +230,9 @@ public class GameTests
 		Click(game, "Plus1");
 		Assert.Equal("2", game.gr.valueOfChanching1.text);
 		Click(game, "ChangeGoldToGemes");
-		Assert.Equal(new[] { 300, 2 }, new[] { PlayerPrefs.GetInt("money"), PlayerPrefs.GetInt("gemes") });
-		Assert.Equal("300 2", game.cs.moneyText.text + " " + game.cs.gemesText.text);
+		AssertBalances(game, 300, 2);
 		Click(game, "ChangeGoldToGemes");
-		Assert.Equal(new[] { 300, 2 }, new[] { PlayerPrefs.GetInt("money"), PlayerPrefs.GetInt("gemes") });
+		AssertBalances(game, 300, 2);
 	}
 
 	[Fact]
@@ -243,10 +249,9 @@ public class GameTests
 		Click(game, "Plus2");
 		Assert.Equal("2", game.gr.valueOfChanching2.text);
 		Click(game, "GemesToGold");
-		Assert.Equal(new[] { 600, 1 }, new[] { PlayerPrefs.GetInt("money"), PlayerPrefs.GetInt("gemes") });
-		Assert.Equal("600 1", game.cs.moneyText.text + " " + game.cs.gemesText.text);
+		AssertBalances(game, 600, 1);
 		Click(game, "GemesToGold");
-		Assert.Equal(new[] { 600, 1 }, new[] { PlayerPrefs.GetInt("money"), PlayerPrefs.GetInt("gemes") });
+		AssertBalances(game, 600, 1);
 	}
 
 	[Fact]
