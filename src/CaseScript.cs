@@ -293,6 +293,7 @@ public class CaseScript : MonoBehaviour {
 	{
 		if (result == ShowResult.Finished) 
 		{
+			currentCase = 2;
 			simulateCases2 ();
 			openCase = true;
 			gameObject.SetActive (true); 

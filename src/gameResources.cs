@@ -14,7 +14,7 @@ public class gameResources : MonoBehaviour
 	public GameObject howToPlayPanel;
 	/// <summary>
 	/// "counter" in PlayerPrefs counts extra units added by Plus1/Plus2 above the starting 1; it is
-	/// cleared on Minus, Cancel and after each exchange.
+	/// lowered with the amount on Minus, and cleared on Cancel and after each exchange.
 	/// </summary>
 	int counterOfChanging;
 	public Text moneyText;
@@ -149,7 +149,7 @@ public class gameResources : MonoBehaviour
 			amount--;
 			valueOfChanching1.text = amount.ToString ();
 		}
-		PlayerPrefs.DeleteKey ("counter");
+		PlayerPrefs.SetInt ("counter", amount - 1);
 	}
 	public void Minus2()
 	{
@@ -158,7 +158,7 @@ public class gameResources : MonoBehaviour
 		{
 			valueOfChanching2.text = (amount = amount - 1).ToString ();
 		}
-		PlayerPrefs.DeleteKey ("counter");
+		PlayerPrefs.SetInt ("counter", amount - 1);
 	}
 	public void Cansel()
 	{
