@@ -109,8 +109,7 @@ public class GameTests
 		PlayerPrefs.SetInt("money", 150);
 		Game game = Start();
 		Click(game, "caseBttn 0");
-		Assert.Equal(50, PlayerPrefs.GetInt("money"));
-		Assert.Equal("50", game.cs.moneyText.text);
+		AssertBalances(game, 50, 0);
 		Assert.Equal(70, Reel(game).Length);
 		AssertDrop(game);
 		Click(game, "caseBttn 3");
@@ -124,8 +123,7 @@ public class GameTests
 		PlayerPrefs.SetInt("gemes", 5);
 		Game game = Start();
 		Click(game, "caseBttnWithGems");
-		Assert.Equal(2, PlayerPrefs.GetInt("gemes"));
-		Assert.Equal("2", game.cs.gemesText.text);
+		AssertBalances(game, 0, 2);
 		Assert.Equal(70, Reel(game).Length);
 		Assert.All(Reel(game), item => Assert.Contains(item.tag, new[] { "Pink", "Red", "Yellow" }));
 		Click(game, "caseBttnWithGems");
@@ -173,8 +171,7 @@ public class GameTests
 		Click(game, "caseBttn 0");
 		string price = game.cs.priceForSell.text;
 		Click(game, "sellBttn");
-		Assert.Equal(int.Parse(price), PlayerPrefs.GetInt("money"));
-		Assert.Equal(price, game.cs.moneyText.text);
+		AssertBalances(game, int.Parse(price), 0);
 	}
 
 	[Fact]
@@ -212,8 +209,7 @@ public class GameTests
 	{
 		Game game = Start();
 		Click(game, "forWatchingAd");
-		Assert.Equal(150, PlayerPrefs.GetInt("money"));
-		Assert.Equal("150", game.cs.moneyText.text);
+		AssertBalances(game, 150, 0);
 	}
 
 	[Fact]
