@@ -72,12 +72,12 @@ public class CaseScript : MonoBehaviour {
 		chestPanel.SetActive (false);
 		QuitePan.SetActive (false);
 		settingsPanel.SetActive (false);
-		FeelInventory ();
+		FillInventory ();
 	}
 	public void ClickOnChestPanel()//chestPanel 
 	{
 		nameOfWall.text = "Just open it!";
-		FeelInventory ();
+		FillInventory ();
 		shopPanel.SetActive (false);
 		chestPanel.SetActive (true);
 		inventoryPanel.SetActive (false);
@@ -113,7 +113,7 @@ public class CaseScript : MonoBehaviour {
 	/// Assumes nameOfSprites, pic and countOfCardsText all hold at least 54 entries, indexed alike;
 	/// a missing or zero count blacks out the picture and clears its label.
 	/// </summary>
-	void FeelInventory()
+	void FillInventory()
 	{
 		for (int i = 0; i < 54; i++) 
 		{
@@ -644,7 +644,7 @@ public class CaseScript : MonoBehaviour {
 		a--;
 		PlayerPrefs.SetInt (forSelling.sprite.name, a);
 		Debug.Log (PlayerPrefs.GetInt (forSelling.sprite.name));
-		FeelInventory ();
+		FillInventory ();
 		gameObject.SetActive (false);
 	}
 	/// <summary>
@@ -717,9 +717,9 @@ public class CaseScript : MonoBehaviour {
 	}
 	public void restart()   //Метод перезагрузки сцены
 	{
-		// FeelInventory still runs on this instance after LoadScene is requested, since the scene
+		// FillInventory still runs on this instance after LoadScene is requested, since the scene
 		// switch is not immediate.
 		SceneManager.LoadScene (Application.loadedLevel);
-		FeelInventory();
+		FillInventory();
 	}	
 }
