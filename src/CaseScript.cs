@@ -39,7 +39,7 @@ public class CaseScript : MonoBehaviour {
 	/// Deceleration per second applied to scrollSpeed; re-rolled between 27 and 28 on every opening
 	/// so the stop point varies.
 	/// </summary>
-	private float velocity = 27;
+	private float deceleration = 27;
 	public int money;
 	public int gemes;
 	public Text nameOfWall;
@@ -62,7 +62,7 @@ public class CaseScript : MonoBehaviour {
 	static int numberInInventory;
 	private bool wasPlayed;
 	private bool wasPlayedDrop;//audio
-	private string Index;//audio
+	private string tickedItemName;//audio
 
 	public void ClickOnInventory()
 	{
@@ -151,7 +151,7 @@ public class CaseScript : MonoBehaviour {
 		// reload in restart() clears it.
 		if (openCase == true)
 		{
-			scrollSpeed = Mathf.MoveTowards (scrollSpeed, 0, velocity * Time.deltaTime);
+			scrollSpeed = Mathf.MoveTowards (scrollSpeed, 0, deceleration * Time.deltaTime);
 			// The ray starts at (0,-1) and points up, so it hits whichever reel item's collider
 			// lies over the fixed marker at x = 0.
 			RaycastHit2D hit = Physics2D.Raycast (Vector2.down, Vector2.up);
@@ -200,15 +200,15 @@ public class CaseScript : MonoBehaviour {
 				}
 				else 
 				{
-					// Plays the tick clip once per item passing the marker; Index holds the last
-					// item ticked, and a different name under the marker re-arms the tick.
+					// Plays the tick clip once per item passing the marker; tickedItemName holds the
+					// last item ticked, and a different name under the marker re-arms the tick.
 					if(!wasPlayed){
 						_as.PlayOneShot(ac[0]);
-						Index = hit.collider.gameObject.name;
+						tickedItemName = hit.collider.gameObject.name;
 						wasPlayed = true;
 					}
 				}
-				if(Index != hit.collider.gameObject.name)
+				if(tickedItemName != hit.collider.gameObject.name)
 				{
 					wasPlayed = false;
 				}
@@ -219,7 +219,7 @@ public class CaseScript : MonoBehaviour {
 				// With speed at zero and no collider under the marker, speed is pushed back toward
 				// -5 so the reel creeps on until an item is under the marker and the drop can be
 				// decided.
-				scrollSpeed = Mathf.MoveTowards (scrollSpeed, -5, 2*velocity * Time.deltaTime);
+				scrollSpeed = Mathf.MoveTowards (scrollSpeed, -5, 2*deceleration * Time.deltaTime);
 			}
 		}
 	}
@@ -261,7 +261,7 @@ public class CaseScript : MonoBehaviour {
 			{
 				simulateCases4();
 			}
-			velocity = UnityEngine.Random.Range (27f, 28f);
+			deceleration = UnityEngine.Random.Range (27f, 28f);
 		}
 
 
@@ -281,7 +281,7 @@ public class CaseScript : MonoBehaviour {
 			    openCase = true;
 				gameObject.SetActive (true); 
 			    simulateCases5();
-				velocity = UnityEngine.Random.Range (27f, 28f);
+				deceleration = UnityEngine.Random.Range (27f, 28f);
 		}
 	}
 
@@ -297,7 +297,7 @@ public class CaseScript : MonoBehaviour {
 			simulateCases2 ();
 			openCase = true;
 			gameObject.SetActive (true); 
-			velocity = UnityEngine.Random.Range (27f, 28f);
+			deceleration = UnityEngine.Random.Range (27f, 28f);
 
 		}
 	}
