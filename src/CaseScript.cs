@@ -639,10 +639,10 @@ public class CaseScript : MonoBehaviour {
 		money += Convert.ToInt32 (priceForsellingFromInventory.text);
 		moneyText.text = money.ToString ();
 		PlayerPrefs.SetInt ("money", money);
-		int a = Convert.ToInt32 (numberForInv.text);
-		Debug.Log (a);
-		a--;
-		PlayerPrefs.SetInt (forSelling.sprite.name, a);
+		int count = Convert.ToInt32 (numberForInv.text);
+		Debug.Log (count);
+		count--;
+		PlayerPrefs.SetInt (forSelling.sprite.name, count);
 		Debug.Log (PlayerPrefs.GetInt (forSelling.sprite.name));
 		FillInventory ();
 		gameObject.SetActive (false);
@@ -705,9 +705,9 @@ public class CaseScript : MonoBehaviour {
 		gameObject.SetActive (false);
 		if (PlayerPrefs.HasKey (finalDrop.sprite.name)) 
 		{
-			int k = PlayerPrefs.GetInt (finalDrop.sprite.name);
-			k++;
-			PlayerPrefs.SetInt (finalDrop.sprite.name, k);
+			int count = PlayerPrefs.GetInt (finalDrop.sprite.name);
+			count++;
+			PlayerPrefs.SetInt (finalDrop.sprite.name, count);
 		} 
 		else 
 		{

@@ -107,7 +107,7 @@ public class gameResources : MonoBehaviour
 	}
 	/// <summary>
 	/// Raises the gem amount only while counter + 2 &lt;= money / 300, so the amount never exceeds
-	/// what coins can buy; for example, 900 coins give t = 3, allowing the amount to go from 1 up
+	/// what coins can buy; for example, 900 coins afford 3 gems, allowing the amount to go from 1 up
 	/// to 3.
 	/// </summary>
 	public void Plus1()
@@ -115,8 +115,8 @@ public class gameResources : MonoBehaviour
 		int amount = Convert.ToInt32 (valueOfChanching1.text);
 		if (cs.money >= 600)
 		{
-			int t = cs.money / 300;
-			if (PlayerPrefs.GetInt ("counter") + 2 <= t) 
+			int affordableGems = cs.money / 300;
+			if (PlayerPrefs.GetInt ("counter") + 2 <= affordableGems) 
 			{
 				counterOfChanging = PlayerPrefs.GetInt ("counter");
 				counterOfChanging++;
