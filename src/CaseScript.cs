@@ -187,7 +187,7 @@ public class CaseScript : MonoBehaviour {
 					}
 					// Common rarities play clip 1, Red and Yellow play clip 2; wasPlayedDrop keeps
 					// it to one play per opening.
-					if (!wasPlayedDrop && hit.collider.gameObject.tag != "Red" && !wasPlayedDrop && hit.collider.gameObject.tag != "Yellow")
+					if (!wasPlayedDrop && hit.collider.gameObject.tag != "Red" && hit.collider.gameObject.tag != "Yellow")
 					{
 						_as.PlayOneShot (ac[1]);
 						wasPlayedDrop = true;

@@ -156,7 +156,8 @@ public class gameResources : MonoBehaviour
 		int amount = Convert.ToInt32 (valueOfChanching2.text);
 		if (amount > 1) 
 		{
-			valueOfChanching2.text = (amount = amount - 1).ToString ();
+			amount--;
+			valueOfChanching2.text = amount.ToString ();
 		}
 		PlayerPrefs.SetInt ("counter", amount - 1);
 	}
